@@ -32,7 +32,7 @@ public class ExitPromotionPopupManager : MonoBehaviour
         descriptionLabel.text = Singleton<LanguageMgr>.Instance.getExitDescriptionText();
 
         // The Korean language gets its own save button art.
-        if (Singleton<LanguageMgr>.Instance.LanguageType == GameData.LANGUAGE_TYPE.KOR)
+        if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.Korean)
         {
             saveButton.GetComponent<UISprite>().spriteName = "ui_setting_save_kr";
         }
@@ -88,7 +88,7 @@ public class ExitPromotionPopupManager : MonoBehaviour
         }
         if (Singleton<GameData>.Instance.promotionProject == GameData.PROMOTION_PROJECT.TRAIN)
         {
-            if (Singleton<LanguageMgr>.Instance.LanguageType == GameData.LANGUAGE_TYPE.KOR)
+            if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.Korean)
             {
                 promotionTitle.spriteName = "ui_exit_train_title_kr";
             }
@@ -104,7 +104,7 @@ public class ExitPromotionPopupManager : MonoBehaviour
         }
         else
         {
-            if (Singleton<LanguageMgr>.Instance.LanguageType == GameData.LANGUAGE_TYPE.KOR)
+            if (Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.Korean)
             {
                 promotionTitle.spriteName = "ui_exit_temple_title_kr";
 

@@ -216,7 +216,7 @@ public class Setup : MonoBehaviour {
 			Singleton<GameData>.Instance.gemShopUI.GetComponent<GemShopManager>().hideConnectPanel();
 		}
 		
-		Singleton<GameData>.Instance.GameMgr.GetComponent<UISpriteMgr>().connectPopup.GetComponent<ConnectPopupManager>().hideConnectPopup();
+		Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().connectPopup.GetComponent<ConnectPopupManager>().hideConnectPopup();
 
 		if (Singleton<RequestServer>.Instance.isProvideDic.ContainsKey(requestID) && Singleton<RequestServer>.Instance.isProvideDic[requestID]) {
 			return;
