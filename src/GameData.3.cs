@@ -120,7 +120,7 @@ public partial class GameData : Singleton<GameData>
 		public PET_ID petID;
 		public string name;
 		public int price;
-		// Total exp needed for each level after the first.
+		// The exp each further level needs, added on top of the levels before it.
 		public List<int> levelExpList;
 		public PET_UNLOCK_TYPE unlockType;
 		public int transformCount;

@@ -83,16 +83,7 @@ public partial class GameData : Singleton<GameData>
 	public Dictionary<PET_ID, PetAniInfo> PetPath { get { return g_mapPetInfo; } }
 	public VirginghostInfo virginghostInfo { get { return _virginghostInfo; } }
 
-	// The event-mode run ends only by the ghost's catch, so a failure there records the catch.
-	public bool Failed {
-		get { return g_bFiled; }
-		set {
-			g_bFiled = value;
-			if (value && g_SelectMode == MODE_ID.EVENT_MODE) {
-				_virginghostInfo.isCatch = true;
-			}
-		}
-	}
+	public bool Failed { get { return g_bFiled; } set { g_bFiled = value; } }
 
 	// The exit dialog advertises the train game in Korean, the temple game elsewhere.
 	public PROMOTION_PROJECT promotionProject {

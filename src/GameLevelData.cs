@@ -19,6 +19,11 @@ public class GameLevelData
 		new GameData.RewardInfo(GameData.MONEY_TYPE.GOLD, 700),
 		new GameData.RewardInfo(GameData.MONEY_TYPE.CRYSTAL, 10),
 		new GameData.RewardInfo(GameData.MONEY_TYPE.GEM, 20),
+		new GameData.RewardInfo(GameData.MONEY_TYPE.GOLD, 1000),
+		new GameData.RewardInfo(GameData.MONEY_TYPE.CRYSTAL, 15),
+		new GameData.RewardInfo(GameData.MONEY_TYPE.GEM, 30),
+		new GameData.RewardInfo(GameData.MONEY_TYPE.GOLD, 1500),
+		new GameData.RewardInfo(GameData.MONEY_TYPE.GEM, 50),
 	};
 
 	// The best score a medal needs, lowest first; any score above 0 earns at least BRONZE.

@@ -151,7 +151,12 @@ public class UISpriteMgr : MonoBehaviour {
 		Debug.Log("Promotion panel");
 	}
 
+	/// <summary>
+	/// Shown once a day: today counts as attended (staged; DeviceLanguages saves it).
+	/// </summary>
 	public void showAttendPopup() {
+		Singleton<UserData>.Instance.attendDate = Singleton<GameData>.Instance.getNowDay();
+		Singleton<SaveData>.Instance.setData(SaveData.SAVE_DATA.ATTEND_DATE, Singleton<UserData>.Instance.attendDate.ToString());
 		_open("AttendPopup", transform);
 		Debug.Log("Attendance popup");
 	}

@@ -89,6 +89,7 @@ public class VirginghostMove : MonoBehaviour
     public void virginghostCatch()
     {
         Singleton<GameData>.Instance.Failed = true;
+        Singleton<GameData>.Instance.virginghostInfo.isCatch = true;
         // Drawn above the usual order 5 while falling.
         GetComponent<tk2dSprite>().SortingOrder = 7;        
         anim.Play("virginghost_eventmode_drop");

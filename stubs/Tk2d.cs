@@ -1,6 +1,7 @@
 // Stand-in for 2D Toolkit (the sprite asset): a sprite that keeps its sprite name and sorting
 // order, and an animator that plays clips supplied by the scene (clips, below) at their fps and
-// raises AnimationEventTriggered on each frame that carries an event.
+// raises AnimationEventTriggered on each frame that carries an event. The frame shown is set on the
+// object's tk2dSprite as "<clip>_<frame>".
 using System;
 using UnityEngine;
 
@@ -58,6 +59,16 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		}
 		_clipTime = 0f;
 		_lastFrame = -1;
+		_show(0);
+	}
+
+	private void _show(int frame)
+	{
+		tk2dSprite sprite = GetComponent<tk2dSprite>();
+		if (sprite != null)
+		{
+			sprite.SetSprite(_clip.name + "_" + frame);
+		}
 	}
 
 	void Update()
@@ -85,6 +96,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 		if (_clip != clip)
 		{
 			return;
+		}
+		if (frame != _lastFrame)
+		{
+			_show(frame % count);
 		}
 		_lastFrame = frame;
 		if (ends)
