@@ -35,7 +35,7 @@ public class UserData : Singleton<UserData>
 	public GameData.MODE_ID selectedModeID;
 	public Dictionary<GameData.CHAR_ID, int> charSkinSelectDictionary;
 
-	public bool bVibration = true, bSound = true, bMusic = true, bSwap = false;
+	public bool bVibration, bSound, bMusic, bSwap;
 
 	public Dictionary<GameData.ICON_ID, bool> iconDictionary;
 	public Dictionary<GameData.INTEGER_ID, int> integerDictionary;
@@ -79,12 +79,30 @@ public class UserData : Singleton<UserData>
 		gemCount = _int(SAVE.GEM, 0);
 		crystalCount = _int(SAVE.CRYSTAL, 0);
 
-		charBestDictionary = _all<GameData.CHAR_ID, int>(0);
+		BestScore = _int(SAVE.BEST_SCORE, 0);
+		TotalScore = _int(SAVE.TOTAL_SCORE, 0);
+		HardScore = _int(SAVE.HARD_SCORE, 0);
+		TimeScore = _int(SAVE.TIME_SCORE, 0);
+		WaveScore = _int(SAVE.WAVE_SCORE, 0);
+		ThiefScore = _int(SAVE.THIEF_SCORE, 0);
+		VoltScore = _int(SAVE.VOLT_SCORE, 0);
+		TorchScore = _int(SAVE.TORCH_SCORE, 0);
+		TeamScore = _int(SAVE.TEAM_SCORE, 0);
+		ZombieScore = _int(SAVE.ZOMBIE_SCORE, 0);
+		relayBest = _int(SAVE.RELAY_BEST, 0);
+		planetBest = _int(SAVE.PLANET_BEST, 0);
+		charBestDictionary = _load(SAVE.CHAR_BEST, _all<GameData.CHAR_ID, int>(0));
 		selectedCharID = (GameData.CHAR_ID)_int(SAVE.SELECTED_CHARACTER, 0);
 		selectedPetID = (GameData.PET_ID)_int(SAVE.SELECTED_PET, 0);
 		selectedMapID = (GameData.MAP_ID)_int(SAVE.SELECTED_MAP, (int)GameData.MAP_ID.MAP_CITY);
 		selectedModeID = (GameData.MODE_ID)_int(SAVE.SELECTED_MODE, (int)GameData.MODE_ID.NORMAL);
+		dragonCharacterID = (GameData.CHAR_ID)_int(SAVE.DRAGON_CHARACTER, 0);
 		charSkinSelectDictionary = _load(SAVE.CHAR_SKIN_SELECT, new Dictionary<GameData.CHAR_ID, int>());
+
+		bVibration = _bool(SAVE.VIBRATION, true);
+		bSound = _bool(SAVE.SOUND, true);
+		bMusic = _bool(SAVE.MUSIC, true);
+		bSwap = _bool(SAVE.SWAP, false);
 
 		iconDictionary = _load(SAVE.ICON, _all<GameData.ICON_ID, bool>(false));
 		integerDictionary = _load(SAVE.INTEGER, _all<GameData.INTEGER_ID, int>(0));
@@ -106,10 +124,11 @@ public class UserData : Singleton<UserData>
 
 		dailyMissionDataList = _list<DailyMissionData>(SAVE.DAILY_MISSION);
 		missionDailyCompleteDate = _int(SAVE.MISSION_DAILY_COMPLETE_DATE, 0);
-		isGetDailyMissionReward = _bool(SAVE.IS_GET_DAILY_MISSION_REWARD);
-		isDailyComplete = _bool(SAVE.IS_DAILY_COMPLETE);
+		isGetDailyMissionReward = _bool(SAVE.IS_GET_DAILY_MISSION_REWARD, false);
+		isDailyComplete = _bool(SAVE.IS_DAILY_COMPLETE, false);
 		dailyCount = _int(SAVE.DAILY_COUNT, 0);
 		dailyMissionDate = _int(SAVE.DAILY_MISSION_DATE, 0);
+		dailyCompleteDate = _int(SAVE.DAILY_COMPLETE_DATE, 0);
 
 		attendDate = _int(SAVE.ATTEND_DATE, 0);
 		accessDate = _int(SAVE.ACCESS_DATE, 0);
@@ -123,9 +142,9 @@ public class UserData : Singleton<UserData>
 		return text == null ? value : Convert.ToInt32(text);
 	}
 
-	private bool _bool(SAVE key) {
+	private bool _bool(SAVE key, bool value) {
 		string text = Singleton<SaveData>.Instance.getData(key);
-		return text != null && Convert.ToBoolean(text);
+		return text == null ? value : Convert.ToBoolean(text);
 	}
 
 	private List<T> _list<T>(SAVE key) {
