@@ -6,8 +6,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const string Usage = "commands: send OBJECT METHOD [ARG] | open SCREEN [ARGS] | scene UI_NAME | wait SECONDS | net on|off | show | quit\n"
-		+ "screens: MapShop, SelectMode, EventEggPopup, EventModePopup, EventModeResult, ExitPromotionPopup, StageModeCell LEVEL INDEX ISLOCK STARS";
+	const string Usage = "commands: send OBJECT METHOD [ARG] | open StageModeCell LEVEL INDEX ISLOCK STARS | scene UI_NAME | wait SECONDS | net on|off | show | quit";
 
 	public static void Main(string[] args)
 	{
@@ -37,7 +36,6 @@ public static class Program
 
 	static void Run(string[] w)
 	{
-		GameData data = Singleton<GameData>.Instance;
 		switch (w[0])
 		{
 		case "send" when w.Length >= 3:
@@ -47,9 +45,7 @@ public static class Program
 			Scene.Open(w[1], w[2..]);
 			break;
 		case "scene" when w.Length == 2:
-			data.UIScene = (GameData.UI_SCENE)Enum.Parse(typeof(GameData.UI_SCENE), w[1]);
-			data.ChangeUI = true;
-			Engine.Frame();
+			Scene.Change((GameData.UI_SCENE)Enum.Parse(typeof(GameData.UI_SCENE), w[1]));
 			break;
 		case "wait" when w.Length == 2:
 			Engine.Run(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture));

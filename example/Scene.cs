@@ -1,6 +1,6 @@
 // The scene Unity would load, built in code: the Setup object, the UI root with its screens, the
 // game object with the event-mode ghost, the objects the scripts find by name and the prefabs,
-// with the fields a scene wires. Art stays blank. Open/Send/Show are the example's commands.
+// with the fields a scene wires. Art stays blank. Open/Change/Send/Show are the example's commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -136,48 +136,36 @@ public static class Scene
 		}
 	}
 
-	// Opens a screen as a main-screen button would: its scene where the script checks it, the
-	// prefab under the UI root (the event-mode result is the UI root's own screen), its init, a frame.
+	// The stage cell, a widget of a stage list this code does not hold: under the UI root, its
+	// init with LEVEL INDEX ISLOCK STARS, a frame. A second open replaces the first.
 	public static GameObject Open(string screen, params string[] args)
 	{
-		GameData data = Singleton<GameData>.Instance;
-		if (screen == "MapShop") data.UIScene = GameData.UI_SCENE.UI_MAP_SHOP;
-		if (screen == "SelectMode") data.UIScene = GameData.UI_SCENE.UI_SELECT_MODE;
+		if (screen != "StageModeCell" || args.Length != 4)
+		{
+			Console.WriteLine("Only StageModeCell LEVEL INDEX ISLOCK STARS opens here; the game opens its screens itself");
+			return null;
+		}
 		GameObject open = GameObject.Find(screen + "(Clone)");
 		if (open != null)
 		{
-			// One of each screen: a second open replaces the first.
 			open.SetActive(false);
 			Object.Destroy(open);
 		}
-		GameObject prefab = screen == "EventModeResult" ? UIRoot.eventModeResultUI : UIRoot.getPrefab(screen);
-		if (prefab == null)
-		{
-			Console.WriteLine("No screen named " + screen);
-			return null;
-		}
-		GameObject go = prefab == UIRoot.eventModeResultUI ? prefab : Object.Instantiate(prefab, UIRoot.transform);
+		GameObject go = Object.Instantiate(UIRoot.getPrefab(screen), UIRoot.transform);
 		go.SetActive(true);
-		switch (screen)
-		{
-		case "MapShop":
-			// The shop opens on the player's own map.
-			data.SelectMap = Singleton<UserData>.Instance.selectedMapID;
-			go.GetComponent<MapShopManager>().initMapShop();
-			go.GetComponent<MapShopManager>().selectedMap(data.SelectMap);
-			break;
-		case "SelectMode": go.GetComponent<SelectModeManager>().initSelectMode(); break;
-		case "EventEggPopup": go.GetComponent<EventEggPopupManager>().initEventEggPopup(); break;
-		case "EventModePopup": go.GetComponent<EventModePopupManager>().initEventModePopup(); break;
-		case "EventModeResult": go.GetComponent<EventModeResultManager>().initEventModeResult(); break;
-		case "ExitPromotionPopup": go.GetComponent<ExitPromotionPopupManager>().initExitPopup(); break;
-		case "StageModeCell":
-			go.GetComponent<StageModeCellManager>().initStageModeCell(int.Parse(args[0]), int.Parse(args[1]),
-				index => Console.WriteLine("Stage cell selected: " + index), bool.Parse(args[2]), int.Parse(args[3]));
-			break;
-		}
+		go.GetComponent<StageModeCellManager>().initStageModeCell(int.Parse(args[0]), int.Parse(args[1]),
+			index => Console.WriteLine("Stage cell selected: " + index), bool.Parse(args[2]), int.Parse(args[3]));
 		Engine.Frame();
 		return go;
+	}
+
+	// Asks the game for a screen as its own code does: UIScene with ChangeUI, then the frame that
+	// opens it and the next, whose Start of the new screen Unity runs before any tap reaches it.
+	public static void Change(GameData.UI_SCENE scene)
+	{
+		Singleton<GameData>.Instance.UIScene = scene;
+		Singleton<GameData>.Instance.ChangeUI = true;
+		Engine.Run(2 * 0.02f);
 	}
 
 	// GameObject.Find(name).SendMessage(method, arg), arg converted to the receiving method's

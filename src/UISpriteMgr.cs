@@ -56,7 +56,21 @@ public class UISpriteMgr : MonoBehaviour {
 				Destroy(_exitPopup);
 			}
 			MainUI.SetActive(true);
+			updateCoin();
+			updateGem();
 			Debug.Log("Main screen");
+			break;
+		case GameData.UI_SCENE.UI_MAP_SHOP:
+			// The shop opens on the player's own map.
+			Singleton<GameData>.Instance.SelectMap = Singleton<UserData>.Instance.selectedMapID;
+			MapShopManager mapShop = _open("MapShop", transform).GetComponent<MapShopManager>();
+			mapShop.initMapShop();
+			mapShop.selectedMap(Singleton<GameData>.Instance.SelectMap);
+			Debug.Log("Map shop");
+			break;
+		case GameData.UI_SCENE.UI_SELECT_MODE:
+			_open("SelectMode", transform).GetComponent<SelectModeManager>().initSelectMode();
+			Debug.Log("Mode select");
 			break;
 		}
 	}
@@ -78,6 +92,22 @@ public class UISpriteMgr : MonoBehaviour {
 			_exitPopup.GetComponent<ExitPromotionPopupManager>().initExitPopup();
 			Debug.Log("Exit promotion popup");
 		}
+	}
+
+	/// <summary>
+	/// The main screen's event button: the egg calendar, filled from the save.
+	/// </summary>
+	public void showEventEggPopup() {
+		_open("EventEggPopup", transform).GetComponent<EventEggPopupManager>().initEventEggPopup();
+		Debug.Log("Egg calendar");
+	}
+
+	/// <summary>
+	/// The main screen's event-mode button: the next level and its reward.
+	/// </summary>
+	public void showEventModePopup() {
+		_open("EventModePopup", transform).GetComponent<EventModePopupManager>().initEventModePopup();
+		Debug.Log("Event mode popup");
 	}
 
 	public void closeExitPromotionPopup() {

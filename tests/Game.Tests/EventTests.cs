@@ -13,6 +13,9 @@ public class EventTests : GameTest
 	static string SavedEvent { get { return Save.getData(SaveData.SAVE_DATA.EVENT); } }
 	static void Send(string to, string method, string arg = null) { Scene.Send(to, method, arg); }
 	static void Hit() { Send("EggBrokenPopup", "onSelectHit"); }
+	// The main screen's event and event-mode buttons.
+	static EventEggPopupManager OpenEgg() { Send("UIRoot", "showEventEggPopup"); return GameObject.Find(EggPopup).GetComponent<EventEggPopupManager>(); }
+	static EventModePopupManager OpenEventMode() { Send("UIRoot", "showEventModePopup"); return GameObject.Find(ModePopup).GetComponent<EventModePopupManager>(); }
 
 	// Saved event data (egg day, day done, hits, hammers, week; event-mode level and count), then a start.
 	void Event(int date = 0, int done = 0, int broken = 0, int hammers = 0, int week = 1, int level = 0, int count = 0)
@@ -29,12 +32,12 @@ public class EventTests : GameTest
 	EventEggPopupManager Egg(int date, int done, int broken, int hammers, int week = 1)
 	{
 		Event(date, done, broken, hammers, week);
-		return Scene.Open("EventEggPopup").GetComponent<EventEggPopupManager>();
+		return OpenEgg();
 	}
 
 	void StartEventRun()
 	{
-		Scene.Open("EventModePopup");
+		OpenEventMode();
 		Send(ModePopup, "onSelectStart");
 	}
 
@@ -76,7 +79,8 @@ public class EventTests : GameTest
 		{
 			User.setEventData(EV.EGG_EVENT_DATE, date);
 			User.setEventData(EV.EGG_BROKEN_COUNT, broken);
-			Assert.Equal("ui_event_image_egg_" + art, Art(Scene.Open("EventEggPopup").GetComponent<EventEggPopupManager>().egg));
+			Send(EggPopup, "onSelectClose");
+			Assert.Equal("ui_event_image_egg_" + art, Art(OpenEgg().egg));
 		}
 	}
 
@@ -144,7 +148,7 @@ public class EventTests : GameTest
 	public void EventModePopupShowsWispsLevelAndRewardAndAnimates()
 	{
 		Event(level: 2, count: 4);
-		var popup = Scene.Open("EventModePopup").GetComponent<EventModePopupManager>();
+		var popup = OpenEventMode();
 		Assert.Equal("11", popup.wispLabel.text);
 		Assert.Equal("3", popup.stageLabel.text);
 		Assert.Equal("ui_icon_gem_small", popup.rewardSprite.spriteName);
@@ -179,7 +183,7 @@ public class EventTests : GameTest
 		Output();
 		Send(Result, "onSelectRetry");
 		Send(Result, "onSelectHome");
-		var popup = Scene.Open("EventModePopup").GetComponent<EventModePopupManager>();
+		var popup = OpenEventMode();
 		Assert.Equal("0", popup.wispLabel.text);
 		Assert.False(popup.startButton.activeSelf);
 		Send(ModePopup, "onSelectStart");

@@ -5,6 +5,7 @@ using Xunit;
 using MAP = GameData.MAP_ID;
 using MODE = GameData.MODE_ID;
 using CHAR = GameData.CHAR_ID;
+using UI_SCENE = GameData.UI_SCENE;
 
 public class ScreenTests : GameTest
 {
@@ -18,6 +19,8 @@ public class ScreenTests : GameTest
 	static void Map(string arrow) { Tap("MapShop", "onMapShop" + arrow + "ButtonTouch"); }
 	static void ModeTo(MODE before) { Data.SelectMode = before; Tap("SelectMode", "onSelectModeRightButtonTouch"); }
 	static void Exit() { Scene.Send("Setup", "showExitPopup", null); Engine.Frame(); }
+	static void OpenShop() { Scene.Change(UI_SCENE.UI_MAP_SHOP); }
+	static void OpenModes() { Scene.Change(UI_SCENE.UI_SELECT_MODE); }
 
 	[Fact]
 	public void ExitOpensThePromotionDialogWhoseNoWaitsHalfASecondThenShowsTheMainScreen()
@@ -95,7 +98,7 @@ public class ScreenTests : GameTest
 		User.coinCount = 1234;
 		User.gemCount = 56;
 		User.BestScore = 77;
-		Scene.Open("MapShop");
+		OpenShop();
 		Assert.Equal("1234", Shop.coinLabel.GetComponent<UILabel>().text);
 		Assert.Equal("56", Shop.gemLabel.GetComponent<UILabel>().text);
 		Assert.Equal("77", Shop.mapShopBestLabel.text);
@@ -109,7 +112,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void MapArrowsClampAtBothEndsAndSkipTheArcadeMapWhileLocked()
 	{
-		Scene.Open("MapShop");
+		OpenShop();
 		Map("Right");
 		Assert.Equal(MAP.MAP_CITY, Data.SelectMap);
 		Data.SelectMap = MAP.MAP_BEACH;
@@ -129,7 +132,7 @@ public class ScreenTests : GameTest
 	public void OwnedMapIsSelectedSavedAndTheShopClosed()
 	{
 		User.mapDictionary[MAP.MAP_JUNGLE] = true;
-		Scene.Open("MapShop");
+		OpenShop();
 		Map("Left");
 		Tap("MapShop", "onMapSelectButtonTouch");
 		Assert.False(Exists("MapShop"));
@@ -143,7 +146,7 @@ public class ScreenTests : GameTest
 	public void BuyWithEnoughCoinsConfirmsPaysUnlocksAndShowsTheMapOwned()
 	{
 		User.coinCount = 5000;
-		Scene.Open("MapShop");
+		OpenShop();
 		Map("Left");
 		Assert.Equal("ui_button_coin_buy", Sprite(GameObject.Find("map_select")));
 		Assert.Equal("5000", Shop.MapCoinBuyLabel.GetComponent<UILabel>().text);
@@ -166,7 +169,7 @@ public class ScreenTests : GameTest
 	public void BuyWithTooFewCoinsOpensTheCoinShopAndBuysNothing()
 	{
 		User.coinCount = 4999;
-		Scene.Open("MapShop");
+		OpenShop();
 		Map("Left");
 		Tap("MapShop", "onMapSelectButtonTouch");
 		Assert.True(Exists("CoinShop"));
@@ -178,12 +181,12 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void ChinaAndWinterShowTheMusicBadgeInTheLanguage()
 	{
-		Scene.Open("MapShop");
+		OpenShop();
 		Data.SelectMap = MAP.MAP_CHINA;
 		Map("Left");
 		Assert.Equal("ui_bgm_en", Sprite(Shop.mapBGM));
 		Start("ko");
-		Scene.Open("MapShop");
+		OpenShop();
 		Data.SelectMap = MAP.MAP_WINTER;
 		Map("Right");
 		Assert.Equal("ui_bgm_ko", Sprite(Shop.mapBGM));
@@ -194,7 +197,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void ClosingTheStairsSkinPopupRefreshesTheGame()
 	{
-		Scene.Open("MapShop");
+		OpenShop();
 		Tap("MapShop", "onSelectStairsSkinButton");
 		Output();
 		Tap("STAIRS", "onSelectClose");
@@ -207,17 +210,19 @@ public class ScreenTests : GameTest
 	{
 		Data.SelectMode = MODE.TIME_ATTACK;
 		User.TimeScore = 6005;
-		Scene.Open("MapShop");
+		OpenShop();
 		Assert.Equal("1:00.05", Shop.mapShopBestLabel.text);
 		Data.SelectMode = MODE.RELAY;
 		User.relayBest = 4;
-		Scene.Open("MapShop");
+		Tap("MapShop", "onSelectClose");
+		OpenShop();
 		// relayBest counts from 1: the fourth relay entry is the boxer's second skin.
 		Assert.Equal(Data.CharacterPath[CHAR.CHAR_BOXER].skinList[1].aniName.iconName, Shop.MapShopRelayLevelIcon.spriteName);
 		foreach (MODE mode in new[] { MODE.DRAGON, MODE.BATTLE, MODE.TEAM })
 		{
 			Data.SelectMode = mode;
-			Scene.Open("MapShop");
+			Tap("MapShop", "onSelectClose");
+			OpenShop();
 			Assert.Equal(mode == MODE.DRAGON, Shop.ShopMapTopDragon.activeSelf);
 			Assert.Equal(mode == MODE.BATTLE, Shop.ShopMapTopStage.activeSelf);
 			Assert.Equal(mode == MODE.TEAM, Shop.ShopMapTopTeam.activeSelf);
@@ -230,7 +235,7 @@ public class ScreenTests : GameTest
 	public void ModeSelectWrapsNamesTheModeSavesTheChoiceAndCloses()
 	{
 		Start("ko");
-		Scene.Open("SelectMode");
+		OpenModes();
 		Assert.Equal("일반 모드", Mode.ModeNameLabel.text);
 		Tap("SelectMode", "onSelectModeLeftButtonTouch");
 		Assert.Equal(MODE.TEAM, Data.SelectMode);
@@ -251,7 +256,7 @@ public class ScreenTests : GameTest
 		{
 			User.charDictionary[id] = true;
 		}
-		Scene.Open("SelectMode");
+		OpenModes();
 		ModeTo(MODE.MEGAVOLT);
 		Assert.True(Mode.ModeHardPanel.activeSelf && Mode.ModeSelectLock.activeSelf);
 		Assert.Equal("300", Mode.ModeSelectLabel.text);
@@ -273,7 +278,7 @@ public class ScreenTests : GameTest
 	[Fact]
 	public void ModeTurnsOnItsEffectAndSwitchesTheMusicOnlyWhenItsTypeChanges()
 	{
-		Scene.Open("SelectMode");
+		OpenModes();
 		Output();
 		ModeTo(MODE.TIME_ATTACK);
 		Assert.True(UI.effectWave.activeSelf);

@@ -202,7 +202,7 @@ public class StateTests : GameTest
 	public void CloudRestoreReplacesTheSaveAndReloadsThePlayer()
 	{
 		UI.connectPopup.SetActive(true);
-		Send("loadCompleteData", "{'COIN':'777','ACCESS_DATE':'9'}".Replace('\'', '"'));
+		Send("loadCompleteData", "{'COIN':'777','GEM':'12','ACCESS_DATE':'9'}".Replace('\'', '"'));
 		Assert.Contains("Restore popup", Output());
 		Assert.False(UI.connectPopup.activeSelf);
 		Assert.Equal(9, User.accessDate);
@@ -210,9 +210,24 @@ public class StateTests : GameTest
 		Assert.Equal("777", UI.coinLabel.text);
 		Start();
 		Assert.Equal(777, User.coinCount);
+		Assert.Equal(("777", "12"), (UI.coinLabel.text, UI.gemLabel.text));
 		UI.connectPopup.SetActive(true);
 		Send("showCompleteSaveData", null);
 		Assert.False(UI.connectPopup.activeSelf);
+	}
+
+	[Fact]
+	public void SavedRecordsAndSettingsUnlockHardFillTheShopScoresAndSilenceTheMusic()
+	{
+		Send("loadCompleteData", "{'BEST_SCORE':'350','TOTAL_SCORE':'9000','CHAR_BEST':'{\\'CHAR_BOXER\\':120}','MUSIC':'False'}".Replace('\'', '"'));
+		Start();
+		Assert.True(User.iconDictionary[ICON_ID.UNLOCK_MODE_HARD]);
+		Scene.Change(UI_SCENE.UI_MAP_SHOP);
+		var shop = GameObject.Find("MapShop(Clone)").GetComponent<MapShopManager>();
+		Assert.Equal(("350", "9000", "120"), (shop.mapShopBestLabel.text, shop.mapShopTotalLabel.text, shop.shopBestLabel.text));
+		Output();
+		Send("ResumeSound", null);
+		Assert.Equal("", Output());
 	}
 
 	[Fact]
