@@ -165,7 +165,8 @@ public static class Scene
 	{
 		Singleton<GameData>.Instance.UIScene = scene;
 		Singleton<GameData>.Instance.ChangeUI = true;
-		Engine.Run(2 * 0.02f);
+		Engine.Frame();
+		Engine.Frame();
 	}
 
 	// GameObject.Find(name).SendMessage(method, arg), arg converted to the receiving method's
