@@ -100,9 +100,11 @@ public class AnimationManager : MonoBehaviour {
 				else {
 					_isPlayAnimation = false;
 					if (_completeAnimation != null) {
-						_completeAnimation ();
-						// The callback is cleared after it runs so it fires at most once per play.
+						// The callback is cleared before it runs so it fires at most once per play, and
+						// a play that it starts keeps its own callback.
+						Action completeAnimation = _completeAnimation;
 						_completeAnimation = null;
+						completeAnimation ();
 					}
 				}
 			}

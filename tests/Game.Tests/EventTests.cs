@@ -304,6 +304,10 @@ public class EventTests : GameTest
 		Engine.Run(1f);
 		Assert.Equal(1, calls);
 		Assert.Equal("a3", sprite.spriteName);
+		// A callback that starts the next play keeps that play's own callback.
+		anim.playAnimation("a", true, () => anim.playAnimation("a", true, () => calls += 10));
+		Engine.Run(2f);
+		Assert.Equal(11, calls);
 	}
 
 	[Fact]
