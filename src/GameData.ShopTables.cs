@@ -201,30 +201,30 @@ public partial class GameData : Singleton<GameData>
         g_mapMapInfo = new Dictionary<MAP_ID,   MapAniInfo>();
 
         // The city map has 0 for both numeric values, and every map uses UNLOCK_TYPE.TOTAL.
-        g_mapMapInfo[MAP_ID.MAP_CITY]        = new MapAniInfo(MAP_ID.MAP_CITY,        UNLOCK_TYPE.TOTAL,         (int)0,        (int)0,            "city", 0);
+        g_mapMapInfo[MAP_ID.MAP_CITY]        = new MapAniInfo(MAP_ID.MAP_CITY,        UNLOCK_TYPE.TOTAL,         0,        0,            "city", 0);
 
         // Jungle is the only map whose last argument is nonzero (60). All later maps pass 0.
-        g_mapMapInfo[MAP_ID.MAP_JUNGLE]        = new MapAniInfo(MAP_ID.MAP_JUNGLE,        UNLOCK_TYPE.TOTAL,        (int)100000,    (int) 5000,        "jungle", 60);
+        g_mapMapInfo[MAP_ID.MAP_JUNGLE]        = new MapAniInfo(MAP_ID.MAP_JUNGLE,        UNLOCK_TYPE.TOTAL,        100000,    5000,        "jungle", 60);
 
-        g_mapMapInfo[MAP_ID.MAP_SPACECITY] = new MapAniInfo(MAP_ID.MAP_SPACECITY,    UNLOCK_TYPE.TOTAL,         (int)200000,    (int) 5000,        "spacecity", 0);
+        g_mapMapInfo[MAP_ID.MAP_SPACECITY] = new MapAniInfo(MAP_ID.MAP_SPACECITY,    UNLOCK_TYPE.TOTAL,         200000,    5000,        "spacecity", 0);
 
 
         // The name string is independent of the enum, e.g. MAP_TOWER is "infinitetower" and
         // MAP_ARCADE is "arcadetower".
-        g_mapMapInfo[MAP_ID.MAP_TOWER]        = new MapAniInfo(MAP_ID.MAP_TOWER,        UNLOCK_TYPE.TOTAL,        (int)200000,    (int) 5000,        "infinitetower", 0);
+        g_mapMapInfo[MAP_ID.MAP_TOWER]        = new MapAniInfo(MAP_ID.MAP_TOWER,        UNLOCK_TYPE.TOTAL,        200000,    5000,        "infinitetower", 0);
 
-        g_mapMapInfo[MAP_ID.MAP_TREE]        = new MapAniInfo(MAP_ID.MAP_TREE,        UNLOCK_TYPE.TOTAL,         (int)200000,        (int) 5000,            "infinitetree", 0);
+        g_mapMapInfo[MAP_ID.MAP_TREE]        = new MapAniInfo(MAP_ID.MAP_TREE,        UNLOCK_TYPE.TOTAL,         200000,        5000,            "infinitetree", 0);
 
-        g_mapMapInfo[MAP_ID.MAP_CANDY]        = new MapAniInfo(MAP_ID.MAP_CANDY,        UNLOCK_TYPE.TOTAL,        (int)200000,    (int) 5000,        "candycountry", 0);
+        g_mapMapInfo[MAP_ID.MAP_CANDY]        = new MapAniInfo(MAP_ID.MAP_CANDY,        UNLOCK_TYPE.TOTAL,        200000,    5000,        "candycountry", 0);
 
-        g_mapMapInfo[MAP_ID.MAP_CEMETERY]    = new MapAniInfo(MAP_ID.MAP_CEMETERY,    UNLOCK_TYPE.TOTAL,        (int)200000,    (int) 5000,        "cemetery", 0);
+        g_mapMapInfo[MAP_ID.MAP_CEMETERY]    = new MapAniInfo(MAP_ID.MAP_CEMETERY,    UNLOCK_TYPE.TOTAL,        200000,    5000,        "cemetery", 0);
         // China and winter use 15000 in the second numeric slot. Desert, park and beach use 10000,
         // and the rest use 5000, all with the same 200000 first value.
-        g_mapMapInfo[MAP_ID.MAP_CHINA]        = new MapAniInfo(MAP_ID.MAP_CHINA,        UNLOCK_TYPE.TOTAL,        (int)200000,    (int) 15000,    "china", 0);
-        g_mapMapInfo[MAP_ID.MAP_WINTER]        = new MapAniInfo(MAP_ID.MAP_WINTER,        UNLOCK_TYPE.TOTAL,        (int)200000,    (int) 15000,    "winter", 0);
-        g_mapMapInfo[MAP_ID.MAP_ARCADE]        = new MapAniInfo(MAP_ID.MAP_ARCADE,        UNLOCK_TYPE.TOTAL,        (int)200000,     (int) 5000,        "arcadetower", 0);
-        g_mapMapInfo[MAP_ID.MAP_DESERT]        = new MapAniInfo(MAP_ID.MAP_DESERT,        UNLOCK_TYPE.TOTAL,        (int)200000,     (int) 10000,    "desert", 0);
-        g_mapMapInfo[MAP_ID.MAP_PARK]        = new MapAniInfo(MAP_ID.MAP_PARK,        UNLOCK_TYPE.TOTAL,        (int)200000,     (int) 10000,        "park", 0);
-        g_mapMapInfo[MAP_ID.MAP_BEACH]        = new MapAniInfo(MAP_ID.MAP_BEACH,        UNLOCK_TYPE.TOTAL,        (int)200000,     (int) 10000,        "beach", 0);
+        g_mapMapInfo[MAP_ID.MAP_CHINA]        = new MapAniInfo(MAP_ID.MAP_CHINA,        UNLOCK_TYPE.TOTAL,        200000,    15000,    "china", 0);
+        g_mapMapInfo[MAP_ID.MAP_WINTER]        = new MapAniInfo(MAP_ID.MAP_WINTER,        UNLOCK_TYPE.TOTAL,        200000,    15000,    "winter", 0);
+        g_mapMapInfo[MAP_ID.MAP_ARCADE]        = new MapAniInfo(MAP_ID.MAP_ARCADE,        UNLOCK_TYPE.TOTAL,        200000,     5000,        "arcadetower", 0);
+        g_mapMapInfo[MAP_ID.MAP_DESERT]        = new MapAniInfo(MAP_ID.MAP_DESERT,        UNLOCK_TYPE.TOTAL,        200000,     10000,    "desert", 0);
+        g_mapMapInfo[MAP_ID.MAP_PARK]        = new MapAniInfo(MAP_ID.MAP_PARK,        UNLOCK_TYPE.TOTAL,        200000,     10000,        "park", 0);
+        g_mapMapInfo[MAP_ID.MAP_BEACH]        = new MapAniInfo(MAP_ID.MAP_BEACH,        UNLOCK_TYPE.TOTAL,        200000,     10000,        "beach", 0);
     }
 }

@@ -352,7 +352,7 @@ public partial class GameData : Singleton<GameData>
 			}
 			Singleton<UserData>.Instance.setIntegerCount(INTEGER_ID.DUNGEON_LIFE, DUNGEON_MAX_LIFE, false);
 			Singleton<UserData>.Instance.setIntegerCount (INTEGER_ID.DUNGEON_UPDATE_DATE, nNowDay, false);
-			Singleton<SaveData>.Instance.setData (SaveData.SAVE_DATA.DUNGEON_COMPLETION, Singleton<SaveData>.Instance.getDictionaryToString ((Dictionary<DUNGEON_ID,int>)Singleton<UserData>.Instance.dungeonCompletionDictionary));
+			Singleton<SaveData>.Instance.setData (SaveData.SAVE_DATA.DUNGEON_COMPLETION, Singleton<SaveData>.Instance.getDictionaryToString (Singleton<UserData>.Instance.dungeonCompletionDictionary));
 
 			isUpdateSaveData = true;
 		}
@@ -412,7 +412,7 @@ public partial class GameData : Singleton<GameData>
 					Singleton<UserData>.Instance.petLevelDictionary [pair.Key] = level;
 				}
 			}
-			Singleton<SaveData>.Instance.setData (SaveData.SAVE_DATA.PET_LEVEL, Singleton<SaveData>.Instance.getDictionaryToString ((Dictionary<PET_ID, int>)Singleton<UserData>.Instance.petLevelDictionary));
+			Singleton<SaveData>.Instance.setData (SaveData.SAVE_DATA.PET_LEVEL, Singleton<SaveData>.Instance.getDictionaryToString (Singleton<UserData>.Instance.petLevelDictionary));
 
 			Singleton<UserData>.Instance.version = Singleton<GameData>.Instance.VERSION;
 			Singleton<SaveData>.Instance.setData (SaveData.SAVE_DATA.VERSION, Singleton<UserData>.Instance.version);

@@ -481,7 +481,7 @@ public class Setup : MonoBehaviour {
 		=================
 		*/
 		
-		if((int)Singleton<LanguageMgr>.Instance.LanguageType == 0){
+		if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.Korean){
 			int _nowWeeklyDate = Singleton<GameData>.Instance.getNowWeeklyMissionDay();
 			if(_nowWeeklyDate >= 976 && Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EGG_EVENT_COMPLETE_DATE) == 0){
 				Singleton<UserData>.Instance.setEventData(GameData.EVENT_ID.MELON_EVENT_WEEK, Singleton<GameData>.Instance.EVENT_SUMMERVACATION_MAX_WEEK);
@@ -568,13 +568,13 @@ public class Setup : MonoBehaviour {
 			
 		}
 
-		if((int)Singleton<LanguageMgr>.Instance.LanguageType == 0){
+		if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.Korean){
 			Singleton<GameData>.Instance.spriteMgr.cafeButton.SetActive(true);
 		}else{
 			Singleton<GameData>.Instance.spriteMgr.cafeButton.SetActive(false);
 		}
 		
-		if((int)Singleton<LanguageMgr>.Instance.LanguageType == 0 && !Singleton<UserData>.Instance.iconDictionary[GameData.ICON_ID.IS_SHOW_SAVE_NOTICE]){
+		if(Singleton<LanguageMgr>.Instance.LanguageType == LanguageMgr.LANGUAGE_TYPE.Korean && !Singleton<UserData>.Instance.iconDictionary[GameData.ICON_ID.IS_SHOW_SAVE_NOTICE]){
 			GameObject _noticeUI = Singleton<GameData>.Instance.showUI(GameData.UI_TYPE.NOTIFICATION, Singleton<GameData>.Instance.spriteMgr.MainUI.transform);
 			_noticeUI.SetActive(true);
 			Singleton<UserData>.Instance.updateIconNew(GameData.ICON_ID.IS_SHOW_SAVE_NOTICE, true);
@@ -584,7 +584,7 @@ public class Setup : MonoBehaviour {
 
 		Singleton<SaveData>.Instance.setData (SaveData.SAVE_DATA.LANGUAGE, System.Convert.ToInt32(Singleton<LanguageMgr>.Instance.LanguageType).ToString ());
 
-		if((int)Singleton<LanguageMgr>.Instance.LanguageType != 0){
+		if(Singleton<LanguageMgr>.Instance.LanguageType != LanguageMgr.LANGUAGE_TYPE.Korean){
 			Singleton<GameData>.Instance.CharacterPath[GameData.CHAR_ID.CHAR_ALCHEMIST].isActive = false;
 			Singleton<GameData>.Instance.CharacterPath[GameData.CHAR_ID.CHAR_DRAGONHUNTER].isActive = false;
 		}
