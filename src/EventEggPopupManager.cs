@@ -63,7 +63,7 @@ public class EventEggPopupManager : MonoBehaviour, IPopupUI
     {
 
         int eggDate = Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EGG_EVENT_DATE);
-        int compleateEggDate = Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EGG_EVENT_COMPLETE_DATE);
+        int completeEggDate = Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EGG_EVENT_COMPLETE_DATE);
         Singleton<GameData>.Instance.spriteMgr.eventButtonNew.GetComponent<NewEffectManager>().hideAnimation();
 
         // The week counter is zero-based; the sprite suffix is one-based, so week 0 shows
@@ -95,7 +95,7 @@ public class EventEggPopupManager : MonoBehaviour, IPopupUI
         
         // Every day up to the last completed one gets a check mark; this assumes the completed
         // date never exceeds the number of cells, or indexing throws.
-        for (int j = 0; j < compleateEggDate; j++)
+        for (int j = 0; j < completeEggDate; j++)
         {
             dailyEggList[j].complete.SetActive(true);
             dailyEggList[j].check.SetActive(true);
@@ -116,7 +116,7 @@ public class EventEggPopupManager : MonoBehaviour, IPopupUI
         {
             // The current day is already cracked when the completed date has caught up with the
             // current date, so there is nothing left to do today.
-            if (eggDate == compleateEggDate)
+            if (eggDate == completeEggDate)
             {
                 _isOffBrokenButton = true;
                 completeCell.SetActive(true);

@@ -19,7 +19,7 @@ public class ExitPromotionPopupManager : MonoBehaviour
     public GameObject yesNoPanel;
     public GameObject saveButton;
 
-    private string _promtionAniName;
+    private string _promotionAniName;
     /// <summary>
     /// Stays false for the first half second after opening so a stray tap cannot close the popup at
     /// once.
@@ -57,16 +57,16 @@ public class ExitPromotionPopupManager : MonoBehaviour
 
         if (Singleton<GameData>.Instance.promotionProject == GameData.PROMOTION_PROJECT.TRAIN)
         {
-            _promtionAniName = "ui_exit_train";            
+            _promotionAniName = "ui_exit_train";            
             // The train animation has 8 frames and the temple one 6, both at 0.2 s per frame.
-            promotionAnimation.GetComponent<AnimationManager>().setAnimation(AnimationManager.SPRITE_TYPE.NGUI, _promtionAniName, 8, 0.2f, false);
+            promotionAnimation.GetComponent<AnimationManager>().setAnimation(AnimationManager.SPRITE_TYPE.NGUI, _promotionAniName, 8, 0.2f, false);
         }
         else
         {
-            _promtionAniName = "ui_exit_temple";            
-            promotionAnimation.GetComponent<AnimationManager>().setAnimation(AnimationManager.SPRITE_TYPE.NGUI, _promtionAniName, 6, 0.2f, false);
+            _promotionAniName = "ui_exit_temple";            
+            promotionAnimation.GetComponent<AnimationManager>().setAnimation(AnimationManager.SPRITE_TYPE.NGUI, _promotionAniName, 6, 0.2f, false);
         }
-        promotionAnimation.GetComponent<AnimationManager>().playAnimationLoop(_promtionAniName);
+        promotionAnimation.GetComponent<AnimationManager>().playAnimationLoop(_promotionAniName);
 
         bg.SetActive(false);
         smallBg.SetActive(false);

@@ -40,8 +40,8 @@ public partial class GameData : Singleton<GameData>
 	private MAP_ID g_SelectMap;
 	private MODE_ID g_SelectMode;
 	private UI_SCENE g_UIScene;
-	private bool g_bChangeUI, g_bFiled, g_bGamePlay, g_bVibration, g_bSound, g_bMusic, g_bSwap, g_bPause;
-	private float g_fGuage;
+	private bool g_bChangeUI, g_bFailed, g_bGamePlay, g_bVibration, g_bSound, g_bMusic, g_bSwap, g_bPause;
+	private float g_fGauge;
 	private int g_nUnityAdsCount, g_nUnityAdsMax, g_nUnityAdsPercent, g_nGameCount, g_nVideoCount;
 	private float _startTime, _startTimeUnityAds, _startTimeVideoAds, _startTimeRevive, _minTimeRevive;
 	private string _soundName;
@@ -83,7 +83,7 @@ public partial class GameData : Singleton<GameData>
 	public Dictionary<PET_ID, PetAniInfo> PetPath { get { return g_mapPetInfo; } }
 	public VirginghostInfo virginghostInfo { get { return _virginghostInfo; } }
 
-	public bool Failed { get { return g_bFiled; } set { g_bFiled = value; } }
+	public bool Failed { get { return g_bFailed; } set { g_bFailed = value; } }
 
 	// The exit dialog advertises the train game in Korean, the temple game elsewhere.
 	public PROMOTION_PROJECT promotionProject {

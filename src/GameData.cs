@@ -71,9 +71,9 @@ public partial class GameData : Singleton<GameData>
 
 		g_UIScene = UI_SCENE.UI_START;
 		g_bChangeUI = true;
-		g_bFiled = false;
+		g_bFailed = false;
 		// The gauge starts half full at each launch.
-		g_fGuage = 0.5f;
+		g_fGauge = 0.5f;
 		g_bGamePlay = false;
 
 		g_bVibration = Singleton<UserData>.Instance.bVibration;

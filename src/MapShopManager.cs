@@ -811,7 +811,7 @@ public class MapShopManager : MonoBehaviour {
         } else {
             // TimeScore is stored in hundredths of a second. For example 12345 gives 45
             // hundredths, (123 % 60) = 3 seconds and (123 / 60) = 2 minutes, shown as "2:03.45".
-            int miliSec = timeScore % 100;
+            int hundredths = timeScore % 100;
             int sec = (timeScore / 100) % 60;
             int minutes = (timeScore / 100) / 60;
 
@@ -821,10 +821,10 @@ public class MapShopManager : MonoBehaviour {
             if (sec < 10)
                 secStr = "0" + sec;
 
-            string miliSecStr = miliSec.ToString();
-            if (miliSec < 10)
-                miliSecStr = "0" + miliSecStr;
-            string timeRecord = minutes.ToString() + ":" + secStr + "." + miliSecStr;
+            string hundredthsStr = hundredths.ToString();
+            if (hundredths < 10)
+                hundredthsStr = "0" + hundredthsStr;
+            string timeRecord = minutes.ToString() + ":" + secStr + "." + hundredthsStr;
             bestLabel.text = timeRecord;
         }
         totalLabel.text = Singleton<UserData>.Instance.TotalScore.ToString();

@@ -186,7 +186,7 @@ private void _selectedMode(GameData.MODE_ID modeID)
 		}
     
     // The number of characters owned is the unlock measure for DRAGON and TEAM.
-    int getCharCount = Singleton<UserData>.Instance.getHaveCharacterAmount();
+    int haveCharCount = Singleton<UserData>.Instance.getHaveCharacterAmount();
     
     // HARD is locked by an icon flag, not by a count. The dictionary indexer throws if
     // UNLOCK_MODE_HARD has no entry.
@@ -205,7 +205,7 @@ private void _selectedMode(GameData.MODE_ID modeID)
 		ModeSelectLabel.text = Singleton<GameData>.Instance.MODE_HARD_UNLOCK_COUNT.ToString();
 		}
     else if(modeID == GameData.MODE_ID.DRAGON &&
-            getCharCount < Singleton<GameData>.Instance.DRAGON_UNLOCK_CHARACTER)
+            haveCharCount < Singleton<GameData>.Instance.DRAGON_UNLOCK_CHARACTER)
     	{
 		this.ModeSelect.SetActive(false);
 		this.ModeSelectLock.SetActive(true);
@@ -214,10 +214,9 @@ private void _selectedMode(GameData.MODE_ID modeID)
 		this.ModeSelectColorPanel.SetActive(true);
 		this.ModeNameLabel.transform.localPosition = new Vector3(0, -282, 0);
 
-        int unlockCount = getCharCount;
         int maxCount = Singleton<GameData>.Instance.DRAGON_UNLOCK_CHARACTER;
 
-        string gaugeString = unlockCount.ToString() + "/" + maxCount.ToString();
+        string gaugeString = haveCharCount.ToString() + "/" + maxCount.ToString();
     
 		this.ModeDragonLabel.text = 
 			Singleton<GameData>.Instance.DRAGON_UNLOCK_CHARACTER.ToString();
@@ -226,10 +225,10 @@ private void _selectedMode(GameData.MODE_ID modeID)
 		// The gauge fill is owned / required, for example 3 of 5 gives 0.6. It stays below 1
 		// because this branch only runs while owned < required. A required value of 0 never
 		// reaches this branch, since a count cannot be below 0.
-		this.ModeDragonGauge.fillAmount = (float)unlockCount/(float)maxCount;
+		this.ModeDragonGauge.fillAmount = (float)haveCharCount/maxCount;
     	}
     else if(modeID == GameData.MODE_ID.TEAM &&
-            getCharCount < Singleton<GameData>.Instance.TEAM_UNLOCK_CHARACTER)
+            haveCharCount < Singleton<GameData>.Instance.TEAM_UNLOCK_CHARACTER)
     	{
 		this.ModeSelect.SetActive(false);
 		this.ModeSelectLock.SetActive(true);
@@ -238,16 +237,15 @@ private void _selectedMode(GameData.MODE_ID modeID)
 		this.ModeSelectColorPanel.SetActive(true);
 		this.ModeNameLabel.transform.localPosition = new Vector3(0, -282, 0);
 
-        int unlockCount = getCharCount;
         int maxCount = Singleton<GameData>.Instance.TEAM_UNLOCK_CHARACTER;
 
-        string gaugeString = unlockCount.ToString() + "/" + maxCount.ToString();
+        string gaugeString = haveCharCount.ToString() + "/" + maxCount.ToString();
     
 		this.ModeDragonLabel.text = 
 			Singleton<GameData>.Instance.TEAM_UNLOCK_CHARACTER.ToString();
 			
 		this.ModeDragonGaugeLabel.text = gaugeString;
-		this.ModeDragonGauge.fillAmount = (float)unlockCount/(float)maxCount;
+		this.ModeDragonGauge.fillAmount = (float)haveCharCount/maxCount;
     	}
 	
     // The music is left alone on MAP_CHINA. Elsewhere playBGM is only called when the current type
@@ -481,9 +479,9 @@ private void _updateShopScore(GameObject topBg, UILabel bestLabel, UILabel total
 		if(relayLevel > 0)
 			relayLevel--;
 	
-		GameData.RelayCharacterInfo getCharInfo = Singleton<GameData>.Instance.getRelayCharacterInfo(relayLevel);
-		GameData.CHAR_ID charID = getCharInfo.charID;
-		int charSkinIdx = getCharInfo.skinIndex;
+		GameData.RelayCharacterInfo relayCharInfo = Singleton<GameData>.Instance.getRelayCharacterInfo(relayLevel);
+		GameData.CHAR_ID charID = relayCharInfo.charID;
+		int charSkinIdx = relayCharInfo.skinIndex;
 
 		// Throws if the relay entry's skin index is outside that character's skinList.
 		string iconName = Singleton<GameData>.Instance.CharacterPath[charID].skinList[charSkinIdx].aniName.iconName;
@@ -663,9 +661,8 @@ private void _updateTimeModeScore(UILabel bestLabel, UILabel totalLabel)
 		}
     else
 		{
-		// This is named millisecond but holds hundredths, 0 to 99, so it is padded to two digits
-		// like the seconds.
-		int millisecond = bestScore % 100;
+		// Hundredths run from 0 to 99, so they are padded to two digits like the seconds.
+		int hundredths = bestScore % 100;
 		int sec = (bestScore/100) % 60;
 		int min = (bestScore/100) / 60;
 		
@@ -673,11 +670,11 @@ private void _updateTimeModeScore(UILabel bestLabel, UILabel totalLabel)
 		if(sec < 10)
 			secString = "0"+sec;
 		
-		string msString = millisecond.ToString();
-		if(millisecond < 10)
-			msString = "0"+msString;
+		string hundredthsString = hundredths.ToString();
+		if(hundredths < 10)
+			hundredthsString = "0"+hundredthsString;
 	
-		string timeString = min.ToString()+":"+secString+"."+msString;
+		string timeString = min.ToString()+":"+secString+"."+hundredthsString;
 	
 		bestLabel.text = timeString;
 		}

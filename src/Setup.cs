@@ -598,8 +598,8 @@ public class Setup : MonoBehaviour {
 		Singleton<SaveData>.Instance.updateSaveData ();
 	}
 	private void _initWeeklyMission(){
-		int _nowWeeklyDate = Singleton<GameData>.Instance.getNowDay();
-		if (_nowWeeklyDate != Singleton<UserData>.Instance.attendDate) {
+		int nNowDay = Singleton<GameData>.Instance.getNowDay();
+		if (nNowDay != Singleton<UserData>.Instance.attendDate) {
 			Singleton<GameData>.Instance.UIMgr.GetComponent<UISpriteMgr>().showAttendPopup();
 		} else {
 			Singleton<GameData>.Instance.initWeeklyMission ();

@@ -30,10 +30,10 @@ void Start()
 
 /// <summary>
 /// Resets the cell each time it is used again: hides the label, the highlight and every star, then
-/// shows only what the lock state allows. getStar must not be more than starList.Count, or
+/// shows only what the lock state allows. starCount must not be more than starList.Count, or
 /// starList[i] throws. A value of 0 or less shows no stars.
 /// </summary>
-public void initStageModeCell(int level, int index, Action<int> onSelectCell, bool isLock, int getStar)
+public void initStageModeCell(int level, int index, Action<int> onSelectCell, bool isLock, int starCount)
     {
     this.levelLabel.text = level.ToString();
 
@@ -51,7 +51,7 @@ public void initStageModeCell(int level, int index, Action<int> onSelectCell, bo
 		starList[i].SetActive(false);
 		}
 
-    // A locked cell shows no level and no stars, whatever getStar is.
+    // A locked cell shows no level and no stars, whatever starCount is.
     if(isLock)
 		{
 		this.cell.GetComponent<UISprite>().spriteName = "ui_stage_lock_button";
@@ -61,7 +61,7 @@ public void initStageModeCell(int level, int index, Action<int> onSelectCell, bo
 		this.cell.GetComponent<UISprite>().spriteName = "ui_stage_button";
 		this.levelLabel.enabled = true;
 		
-		for(int i=0;i<getStar;i++)
+		for(int i=0;i<starCount;i++)
 			{
 			starList[i].SetActive(true);
 			}

@@ -14,7 +14,7 @@ public class VirginghostMove : MonoBehaviour
     public AudioClip DropSound;
     public AudioClip ClearSound;
 
-    private bool _isLeftWarking;
+    private bool _isLeftWalking;
 
     // Use this for initialization
     void Awake()
@@ -28,22 +28,22 @@ public class VirginghostMove : MonoBehaviour
 
     public void initVirginghost()
     {
-        _isLeftWarking = false;
+        _isLeftWalking = false;
         bDrop = false;
         GetComponent<tk2dSprite>().SortingOrder = 5;
         anim.Play("virginghost_idle");        
     }
 
-    void AniEventTrigger(tk2dSpriteAnimator arg1, tk2dSpriteAnimationClip arg2, int arg3)
+    void AniEventTrigger(tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameIndex)
     {
-        if (arg2.frames[arg3].eventInt == 1)
+        if (clip.frames[frameIndex].eventInt == 1)
         {
             if (Singleton<GameData>.Instance.Sound)
             {
                 this.GetComponent<AudioSource>().Play();
             }
         }
-        else if (arg2.frames[arg3].eventInt == 2)
+        else if (clip.frames[frameIndex].eventInt == 2)
         {
             // Setting this lets dropAction start moving the sprite down, so the fall begins at the
             // matching clip frame rather than when the catch starts.
@@ -137,14 +137,14 @@ public class VirginghostMove : MonoBehaviour
     /// </summary>
     public void virginghostMove()
     {
-        if (_isLeftWarking == true)
+        if (_isLeftWalking == true)
         {
-            _isLeftWarking = false;
+            _isLeftWalking = false;
             anim.Play("virginghost_left");
         }
         else
         {
-            _isLeftWarking = true;
+            _isLeftWalking = true;
             anim.Play("virginghost_right");
         }
     }
