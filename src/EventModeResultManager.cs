@@ -52,7 +52,6 @@ public class EventModeResultManager : MonoBehaviour
             _updateWispLabel();
             resultTitle.GetComponent<UISprite>().spriteName = "ui_eventmode_gameover";            
 
-            int completeCount = Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EVENT_MODE_COMPLETE_COUNT);
             // The reward is read for the level just cleared, before the level is incremented
             // below.
             GameData.RewardInfo rewardInfo = GameLevelData.getInstance().getEventModeReward(eventModeLevel);           
@@ -89,7 +88,7 @@ public class EventModeResultManager : MonoBehaviour
             // pay the same level twice.
             Singleton<SaveData>.Instance.updateSaveData();            
 
-            completeCount = Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EVENT_MODE_COMPLETE_COUNT);
+            int completeCount = Singleton<UserData>.Instance.getEventData(GameData.EVENT_ID.EVENT_MODE_COMPLETE_COUNT);
             // After the final completion the retry button turns into a completion marker and stops
             // working.
             if (completeCount >= Singleton<GameData>.Instance.EVENT_MODE_COMPLETE)
